@@ -64,6 +64,13 @@ namespace USB.DeviceNotify
         Handle = 0x6,
     }
 
+    /// <summary>
+    /// The event data of IDeviceNotifier.OnDeviceNotify.
+    /// </summary>
+    public class DeviceNotifyEventArgs : EventArgs
+    {
+    }
+
     public interface IDeviceNotifier
     {
         bool Enabled { get; set; }
