@@ -506,9 +506,8 @@ namespace PelroTra
                 if (_currData.Time - _realDelay <= now)
                 {
                     _mySetter.Pos_Abs(ref _currData);
-                    // The loop stops after sending the second-to-last record, so the final record
-                    // is never sent.
-                    if (_index == DataList.Count - 1)
+                    // The loop stops once the final record has been sent.
+                    if (_index == DataList.Count)
                     {
                         _isStop = true;
                         break;
