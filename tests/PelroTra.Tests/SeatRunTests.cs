@@ -116,7 +116,7 @@ namespace PelroTra.Tests
         }
 
         [Fact]
-        public void RunSendsEveryRecordSwitchesTheFanPlaysAudioAndLowersTheSeat()
+        public void RunSendsEveryRecordSwitchesTheFanPlaysAudioAndLowersTheSeatThenResetAndClose()
         {
             var track = new[]
             {
@@ -139,6 +139,10 @@ namespace PelroTra.Tests
             Assert.InRange(windOn, 0, windOff);
             Assert.True(windOff < run.IndexOf("Pos_Abs 1500", StringComparison.Ordinal));
             Assert.True(run.LastIndexOf("Pos_Abs", StringComparison.Ordinal) < run.LastIndexOf(PosLowest, StringComparison.Ordinal));
+
+            from = _seat.Output.Length;
+            Pelrotra_Controler.Pelrotra_Reset(null);
+            Assert.Contains("MDBOX_Sdk Reset", _seat.Output.Substring(from));
 
             from = _seat.Output.Length;
             Assert.Equal(new[] { 1 }, Pelrotra_Controler.Pelrotra_Close(null));
