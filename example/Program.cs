@@ -46,6 +46,7 @@ namespace PelroTra.Example
 
             Thread.Sleep(track[track.Length - 7] + 2000);
             Pelrotra_Controler.Pelrotra_Stop(null);
+            Pelrotra_Controler.Pelrotra_Reset(null);
             Console.WriteLine("Close: [" + string.Join(",", Pelrotra_Controler.Pelrotra_Close(null)) + "]");
             return 0;
         }

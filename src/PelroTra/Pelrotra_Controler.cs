@@ -184,7 +184,9 @@ namespace PelroTra
             // allows exactly one run.
             _isStop = false;
             _isFirstStartAction = true;
-            File.AppendAllLines(@"D:\StartGame.txt", new string[] { DateTime.Now.ToString("HH:mm:ss.fff") + " Start Game" });
+            // A machine without a D drive, or where the file cannot be written, only loses this line.
+            try { File.AppendAllLines(@"D:\StartGame.txt", new string[] { DateTime.Now.ToString("HH:mm:ss.fff") + " Start Game" }); }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException) { }
 
             if (!_canControl)
                 return null;
@@ -214,9 +216,8 @@ namespace PelroTra
             DataList.Clear();
             // The data array is read as records of 7 ints: time, then X, Y, Z, U, V, W, each raw
             // 0..255. For example, 128 becomes about 0.502. Trailing ints that do not make a full
-            // record are dropped, and a null array throws here even though the line above only
-            // logs it.
-            int i0 = gameData.Length / 7;
+            // record are dropped, and a null array gives an empty track.
+            int i0 = gameData == null ? 0 : gameData.Length / 7;
             Console.WriteLine("总共有 {0}条数据  start", i0);
             for (i = 0; i < i0; i++)
             {
@@ -279,11 +280,11 @@ namespace PelroTra
                 }
                 catch (Exception ex)
                 {
-                    // On a parse error the audio delay keeps its earlier value, and isUseStart
-                    // becomes false.
+                    // On a parse error isUseStart becomes false.
                     _actionDelay = 0;
                     _actionTimeLength = 0;
                     _isUseStart = false;
+                    _audioDelay = 0;
                     Console.WriteLine("加载leke.cfg文件失败，原因：" + ex);
                 }
             }
@@ -392,7 +393,8 @@ namespace PelroTra
         //  @data                          数据,非结构化,内部自行定义
         public static int[] Pelrotra_Reset(int[] data)
         {
-            _mySetter.Reset();
+            if (_mySetter != null)
+                _mySetter.Reset();
             return null;
         }
 
@@ -412,8 +414,9 @@ namespace PelroTra
 
             System.Threading.Thread.Sleep(500);
             _usb = null;
-            // Throws if Init never created the setter, which happens when config.txt is absent.
-            _mySetter.Reset();
+            // Init creates no setter when config.txt is absent; the server is stopped either way.
+            if (_mySetter != null)
+                _mySetter.Reset();
             System.Threading.Thread.Sleep(20);
             Pelrotra_Setter.Stop();
             return new[] { 1 };
@@ -448,11 +451,15 @@ namespace PelroTra
                 return;
             _isFirstStartAction = false;
 
-            File.AppendAllLines(@"D:\StartGame.txt", new string[] { DateTime.Now.ToString("HH:mm:ss.fff") + " Start Action" });
+            try { File.AppendAllLines(@"D:\StartGame.txt", new string[] { DateTime.Now.ToString("HH:mm:ss.fff") + " Start Action" }); }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException) { }
 
             _index = 0;
             _realDelay = 0;
             Sw.Reset();
+            // An empty track, as from a null data array, has nothing to play.
+            if (DataList.Count == 0)
+                return;
 
 
             if (_actionDelay < 0)
@@ -460,9 +467,11 @@ namespace PelroTra
                 // A negative delay skips the start of the track. Playback begins at the first
                 // record whose time is at least the delay, and record times are shifted back by
                 // that record's time. For example, a delay of -2000 with records at 0, 1000 and
-                // 2500 starts at 2500 with an offset of 2500. If no record qualifies, FindIndex
-                // returns -1 and the indexing throws.
+                // 2500 starts at 2500 with an offset of 2500. If no record qualifies, there is
+                // nothing to play.
                 _index = DataList.FindIndex(z => (long)z.Time >= -_actionDelay);
+                if (_index < 0)
+                    return;
 
                 _currData = DataList[_index++];
                 _realDelay = _currData.Time;
@@ -475,7 +484,6 @@ namespace PelroTra
             }
             else
             {
-                // An empty track throws here.
                 _currData = DataList[_index++];
             }
 
@@ -681,9 +689,8 @@ namespace PelroTra
                 }
 
                 Console.WriteLine(string.Format("共有{0}个风效数据", _windDataList.Count));
-                // A file with only the delay line, or with no lines at all, throws here because
-                // the list is empty.
-                _currWindData = _windDataList[0];
+                // A file with only the delay line, or with no lines at all, has no cue.
+                _currWindData = _windDataList.Count > 0 ? _windDataList[0] : null;
             }
         }
 

@@ -18,6 +18,15 @@ namespace PelroTra.Tests
 
         public SeatFixture()
         {
+            Console.SetOut(_output);
+            Init(Stubs());
+        }
+
+        /// <summary>
+        /// Copies the stand-ins, config.txt included, into a new dll folder.
+        /// </summary>
+        internal static string Stubs()
+        {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (dir != null && !File.Exists(Path.Combine(dir.FullName, "stubs", "bin", "MDBOX_Sdk.dll")))
                 dir = dir.Parent;
@@ -26,8 +35,11 @@ namespace PelroTra.Tests
             var dllPath = NewFolder();
             foreach (var file in Directory.GetFiles(Path.Combine(dir.FullName, "stubs", "bin")))
                 File.Copy(file, Path.Combine(dllPath, Path.GetFileName(file)));
+            return dllPath;
+        }
 
-            Console.SetOut(_output);
+        internal static void Init(string dllPath)
+        {
             string init = "<Init port=\"7408\" dllPath=\"" + dllPath + "\"/>", empty = "", configs = "<Configs IP=\"127.0.0.1\"/>";
             Assert.Equal(new[] { 1 }, Pelrotra_Controler.Pelrotra_Init(ref init, ref empty, ref empty, ref empty, ref configs, null));
         }
@@ -182,6 +194,54 @@ namespace PelroTra.Tests
             var run = _seat.WaitFor(PosLowest, from);
             Assert.Equal(new uint[] { 0, 400 }, SeatFixture.Times(run));
             Assert.Contains("Bass stop", run);
+        }
+
+        [Fact]
+        public void ReadyAndRunGetPastNullDataAndAnUnwritableLog()
+        {
+            // The host may hand Ready no data: the rest of the content is still readied.
+            int from = _seat.Output.Length;
+            _seat.Ready(null, null);
+            Assert.Contains("ActionDelay=0", _seat.Output.Substring(from));
+
+            // The start log's path cannot be written (here a folder stands in its place).
+            const string log = @"D:\StartGame.txt";
+            File.Delete(log);
+            Directory.CreateDirectory(log);
+            try
+            {
+                from = _seat.Ready(null, 0, 1, 1, 1, 1, 1, 1, 300, 2, 2, 2, 2, 2, 2);
+                Pelrotra_Controler.Pelrotra_Start(null);
+                Assert.Equal(new uint[] { 0, 300 }, SeatFixture.Times(_seat.WaitFor(PosLowest, from)));
+            }
+            finally
+            {
+                Directory.Delete(log);
+            }
+        }
+
+        [Fact]
+        public void WithoutConfigTxtResetAndCloseTouchNoSeat()
+        {
+            // The plug-in's state is static, so Init without config.txt runs in a domain of its own.
+            var domain = AppDomain.CreateDomain("no-config", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(InitResetAndCloseWithoutConfigTxt);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void InitResetAndCloseWithoutConfigTxt()
+        {
+            var dllPath = SeatFixture.Stubs();
+            File.Delete(Path.Combine(dllPath, "config.txt"));
+            SeatFixture.Init(dllPath);
+            Assert.Null(Pelrotra_Controler.Pelrotra_Reset(null));
+            Assert.Equal(new[] { 1 }, Pelrotra_Controler.Pelrotra_Close(null));
         }
     }
 }
