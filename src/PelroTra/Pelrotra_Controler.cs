@@ -64,7 +64,7 @@ namespace PelroTra
         /// Returned as-is by Pelrotra_UpdateOutput and never filled here, so the host always
         /// receives an empty dictionary.
         /// </summary>
-        private static readonly Dictionary<ushort, string> _ddd = new Dictionary<ushort, string>();
+        private static readonly Dictionary<ushort, string> _outputData = new Dictionary<ushort, string>();
         private static bool _isStop = false;
         private static uint _realDelay = 0;
 
@@ -148,16 +148,16 @@ namespace PelroTra
                 {
                     Console.WriteLine(string.Format("USB初始化失败：{0}", ex));
                 } 
-                XmlDocument ch = new XmlDocument();
-                ch.LoadXml(customConfig);
-                var ips = ch.SelectSingleNode("Configs").Attributes["IP"].Value.Split('.');
-                var byteArrayFromSeparatedString = new byte[2] { byte.Parse(ips[0]), byte.Parse(ips[1]) };
-                Console.WriteLine("ips : " + BitConverter.ToString(byteArrayFromSeparatedString));
+                XmlDocument customDoc = new XmlDocument();
+                customDoc.LoadXml(customConfig);
+                var ips = customDoc.SelectSingleNode("Configs").Attributes["IP"].Value.Split('.');
+                var ipBytes = new byte[2] { byte.Parse(ips[0]), byte.Parse(ips[1]) };
+                Console.WriteLine("ips : " + BitConverter.ToString(ipBytes));
                 // The server is started and given one second before the setter is built on it.
                 Pelrotra_Setter.Start(port);
                 Console.WriteLine("MDBOX Start");
                 System.Threading.Thread.Sleep(1000);
-                _mySetter = new Pelrotra_Setter(0, ref config, byteArrayFromSeparatedString);
+                _mySetter = new Pelrotra_Setter(0, ref config, ipBytes);
                 Console.WriteLine("MDBOX Setting");
                 _mySetter.Reset();
                 Console.WriteLine("MDBOX Reset");
@@ -217,9 +217,9 @@ namespace PelroTra
             // The data array is read as records of 7 ints: time, then X, Y, Z, U, V, W, each raw
             // 0..255. For example, 128 becomes about 0.502. Trailing ints that do not make a full
             // record are dropped, and a null array gives an empty track.
-            int i0 = gameData == null ? 0 : gameData.Length / 7;
-            Console.WriteLine("总共有 {0}条数据  start", i0);
-            for (i = 0; i < i0; i++)
+            int recordCount = gameData == null ? 0 : gameData.Length / 7;
+            Console.WriteLine("总共有 {0}条数据  start", recordCount);
+            for (i = 0; i < recordCount; i++)
             {
                 DataList.Add(new Pelrotra_Data
                 {
@@ -233,7 +233,7 @@ namespace PelroTra
                 });
             }
 
-            Console.WriteLine("总共有 {0}条数据   end", i0);
+            Console.WriteLine("总共有 {0}条数据   end", recordCount);
 
             var dir = Path.GetDirectoryName(gamePath);
 
@@ -251,13 +251,13 @@ namespace PelroTra
                 {
                     doc.Load(cfgPath); 
 
-                    XmlNode ch = doc.SelectSingleNode("Config");
+                    XmlNode configNode = doc.SelectSingleNode("Config");
                     // The cfg gives these values in seconds; they are stored in milliseconds. For
                     // example, actionDelay 1.5 becomes 1500.
-                    _actionDelay = (int)(double.Parse(ch.Attributes["actionDelay"].Value) * 1000);
-                    _actionTimeLength = (int)(double.Parse(ch.Attributes["actionTimeLength"].Value) * 1000);
+                    _actionDelay = (int)(double.Parse(configNode.Attributes["actionDelay"].Value) * 1000);
+                    _actionTimeLength = (int)(double.Parse(configNode.Attributes["actionTimeLength"].Value) * 1000);
 
-                    var isUseStartAttr = ch.Attributes["isUseStart"];
+                    var isUseStartAttr = configNode.Attributes["isUseStart"];
                     if (isUseStartAttr == null)
                     {
                         _isUseStart = false;
@@ -267,14 +267,14 @@ namespace PelroTra
                         _isUseStart = bool.Parse(isUseStartAttr.Value);
                     }
 
-                    var _audioDelayAttr = ch.Attributes["audioDelay"];
-                    if (_audioDelayAttr == null)
+                    var audioDelayAttr = configNode.Attributes["audioDelay"];
+                    if (audioDelayAttr == null)
                     {
                         _audioDelay = 0;
                     }
                     else
                     {
-                        _audioDelay = double.Parse(_audioDelayAttr.Value);
+                        _audioDelay = double.Parse(audioDelayAttr.Value);
                         Console.WriteLine(string.Format("Audio Delay {0}", _audioDelay));
                     }
                 }
@@ -364,7 +364,7 @@ namespace PelroTra
         //  @data[out]                     取得的输出数据
         public static Dictionary<ushort, string> Pelrotra_UpdateOutput()
         {
-            return _ddd;
+            return _outputData;
         }
 
         //  更新动捕、电机的输入数据
