@@ -207,7 +207,6 @@ namespace PelroTra
 
             int i;
 
-            var gameData = data;
             if (data == null)
                 Console.WriteLine("Data为NULL");
             else
@@ -217,19 +216,19 @@ namespace PelroTra
             // The data array is read as records of 7 ints: time, then X, Y, Z, U, V, W, each raw
             // 0..255. For example, 128 becomes about 0.502. Trailing ints that do not make a full
             // record are dropped, and a null array gives an empty track.
-            int recordCount = gameData == null ? 0 : gameData.Length / 7;
+            int recordCount = data == null ? 0 : data.Length / 7;
             Console.WriteLine("总共有 {0}条数据  start", recordCount);
             for (i = 0; i < recordCount; i++)
             {
                 DataList.Add(new Pelrotra_Data
                 {
-                    Time = (uint)gameData[i * 7 + 0],
-                    X = gameData[i * 7 + 1] * 1.0 / 255,
-                    Y = gameData[i * 7 + 2] * 1.0 / 255,
-                    Z = gameData[i * 7 + 3] * 1.0 / 255,
-                    U = gameData[i * 7 + 4] * 1.0 / 255,
-                    V = gameData[i * 7 + 5] * 1.0 / 255,
-                    W = gameData[i * 7 + 6] * 1.0 / 255
+                    Time = (uint)data[i * 7 + 0],
+                    X = data[i * 7 + 1] * 1.0 / 255,
+                    Y = data[i * 7 + 2] * 1.0 / 255,
+                    Z = data[i * 7 + 3] * 1.0 / 255,
+                    U = data[i * 7 + 4] * 1.0 / 255,
+                    V = data[i * 7 + 5] * 1.0 / 255,
+                    W = data[i * 7 + 6] * 1.0 / 255
                 });
             }
 
@@ -330,7 +329,7 @@ namespace PelroTra
             // When isUseStart is true, motion begins here; otherwise it begins in Pelrotra_Play.
             // StartGame's one-shot guard keeps it from running twice.
             if (_canControl && _isUseStart)
-                Task.Run((Action)StartGame);
+                Task.Run(StartGame);
             return null;
         }
 
@@ -351,9 +350,9 @@ namespace PelroTra
         public static int[] Pelrotra_Play(int[] data)
         {
             // The O key is pressed on every Play, even when seat control is disabled.
-            Task.Run((Action)PressO);
+            Task.Run(PressO);
             if (_canControl && ! _isUseStart)
-                Task.Run((Action)StartGame);
+                Task.Run(StartGame);
 
             return null;
         }
@@ -469,7 +468,7 @@ namespace PelroTra
                 // that record's time. For example, a delay of -2000 with records at 0, 1000 and
                 // 2500 starts at 2500 with an offset of 2500. If no record qualifies, there is
                 // nothing to play.
-                _index = DataList.FindIndex(z => (long)z.Time >= -_actionDelay);
+                _index = DataList.FindIndex(z => z.Time >= -_actionDelay);
                 if (_index < 0)
                     return;
 
