@@ -80,8 +80,8 @@ namespace PelroTra
                 return new[] { value };
             }
             int[] result;
-            int divisor = len % 4;
-            if (divisor == 0)
+            int remainder = len % 4;
+            if (remainder == 0)
             {
                 result = new int[count];
                 for (int i = 0; i < len; i += 4)
@@ -92,15 +92,15 @@ namespace PelroTra
             else
             {
                 result = new int[count + 1];
-                var count0 = count * 4;
-                for (int i = 0; i < count0; i += 4)
+                var fullLength = count * 4;
+                for (int i = 0; i < fullLength; i += 4)
                 {
                     result[i / 4] = (buffer[i] << 24) + (buffer[i + 1] << 16) + (buffer[i + 2] << 8) + (buffer[i + 3]);
                 }
                 int value = 0;
-                for (int i = 0; i < divisor; i++)
+                for (int i = 0; i < remainder; i++)
                 {
-                    value += buffer[count0 + i] << ((3 - i) * 8);
+                    value += buffer[fullLength + i] << ((3 - i) * 8);
                 }
                 result[count] = value;
             }
