@@ -413,9 +413,8 @@ namespace PelroTra
 
             System.Threading.Thread.Sleep(500);
             _usb = null;
-            // Init creates no setter when config.txt is absent; the server is stopped either way.
-            if (_mySetter != null)
-                _mySetter.Reset();
+            // Resets the seat where Init built the setter; the server is stopped either way.
+            Pelrotra_Reset(data);
             System.Threading.Thread.Sleep(20);
             Pelrotra_Setter.Stop();
             return new[] { 1 };
